@@ -15,8 +15,7 @@ public class EndGamePanel : GEAnim {
 		continueButton.SetActive(isWin);
 
 		clickText.text = string.Empty + LevelManager.TOTAL_CLICK;
-		// Shows remaining lives plus stars collected.
-		starText.text = string.Empty + (LevelManager.LIVE + LevelManager.TOTAL_STAR);
+		starText.text = string.Empty + LevelManager.TOTAL_STAR;
 		scoreText.text = string.Empty + LevelManager.SCORE;
 		timeText.text = Convert(countTime);
 

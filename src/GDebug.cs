@@ -3,8 +3,8 @@ using UnityEngine;
 public static class GDebug {
 
 	public static void DrawHandlesBounds(Bounds bounds, Color color){
-
-	
+		Gizmos.color = color;
+		Gizmos.DrawWireCube(bounds.center, bounds.size);
 	}
 
 	/// <summary>
