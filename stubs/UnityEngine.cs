@@ -205,9 +205,11 @@ namespace UnityEngine {
 	}
 
 	public static class LayerMask {
-		public static int NameToLayer(string layerName) => File.ReadLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.asset"))
+		static readonly Lazy<List<string>> layers = new Lazy<List<string>>(() => File.ReadLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.asset"))
 			.SkipWhile(l => l.Trim() != "layers:").Skip(1).TakeWhile(l => l.Trim().StartsWith("-"))
-			.Select(l => l.Trim().TrimStart('-').Trim()).ToList().IndexOf(layerName);
+			.Select(l => l.Trim().TrimStart('-').Trim()).ToList());
+
+		public static int NameToLayer(string layerName) => layers.Value.IndexOf(layerName);
 	}
 
 	public static class Debug {
