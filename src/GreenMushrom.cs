@@ -7,7 +7,7 @@ public class GreenMushrom : MonoBehaviour {
 		if (col.tag == TagAndLayer.PLAYER_TAG)	{
 			SoundUtils.Collect();
 			
-			var go = (GameObject)Instantiate (upTextPrebs);
+			var go = Instantiate (upTextPrebs);
 			LevelManager.LIVE++;
             go.transform.position = this.transform.position;
 			// Destroys the parent so the whole pickup disappears, not just this collider.

@@ -25,7 +25,7 @@ public class SoundUtils : MonoBehaviour {
 			if (ins == null) {
 				ins = FindObjectOfType<SoundUtils>();
 				if (ins == null) {
-					GameObject obj = Instantiate(Resources.Load<GameObject>("SoundUtils")) as GameObject;
+					GameObject obj = Instantiate(Resources.Load<GameObject>("SoundUtils"));
 					ins = obj.GetComponent<SoundUtils>();
 				}
 			}

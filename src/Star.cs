@@ -15,21 +15,21 @@ public class Star : MonoBehaviour {
 			// Rewards grow with each star in a level: 200, 400, then 800 points, then an extra
 			// life on the fourth.
 			if (LevelManager.TOTAL_STAR == 1) {
-				go = (GameObject)Instantiate (upText200Preb);
+				go = Instantiate (upText200Preb);
 				LevelManager.SCORE += 200;
 			} else if (LevelManager.TOTAL_STAR == 2) {
-				go = (GameObject)Instantiate (upText400Preb);
+				go = Instantiate (upText400Preb);
 				LevelManager.SCORE += 400;
 			} else if (LevelManager.TOTAL_STAR == 3) {
-				go = (GameObject)Instantiate (upText800Preb);
+				go = Instantiate (upText800Preb);
 				LevelManager.SCORE += 800;
 			} else if (LevelManager.TOTAL_STAR == 4) {
-				go = (GameObject)Instantiate (upTextPrebs);
+				go = Instantiate (upTextPrebs);
 				LevelManager.LIVE++;
 			} else {
 				// Past four stars only the popup appears; nothing is added.
 				Debug.LogError("Star " + LevelManager.TOTAL_STAR);
-				go = (GameObject)Instantiate (upText200Preb);
+				go = Instantiate (upText200Preb);
 			}
 
             go.transform.position = this.transform.position;

@@ -10,7 +10,7 @@ public class TimerKinoko : MonoBehaviour {
 		if (col.gameObject.tag == TagAndLayer.PLAYER_TAG) {
 			SoundUtils.Collect();
 			
-			var go = (GameObject)Instantiate (upTextPrebs);
+			var go = Instantiate (upTextPrebs);
             go.transform.position = this.transform.position;
 
             FindObjectOfType<LevelManager>().PlusTime(this.gameObject);
