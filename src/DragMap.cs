@@ -45,9 +45,7 @@ public class DragMap : MonoBehaviour {
 		Vector3 pos = Camera.main.ScreenToViewportPoint (Input.mousePosition - dragOrigin);
 
 		
-		var move = new Vector2 (pos.x * dragSpeed, pos.y * dragSpeed);
-
-        cam.DoMove(move);
+        cam.DoMove(new Vector2 (pos.x * dragSpeed, pos.y * dragSpeed));
 	}
 
     public void StartGame()

@@ -93,7 +93,7 @@ public class LevelManager : MonoBehaviour {
 		
 		// The bar's width is the fraction of time left, e.g. 15 s left of 60 gives a scale of
 		// 0.25.
-		this.timerBar.gameObject.transform.localScale = new Vector3((CacheUtils.TIME_SECOND - countTime) / CacheUtils.TIME_SECOND, 1, 1);
+		this.timerBar.transform.localScale = new Vector3((CacheUtils.TIME_SECOND - countTime) / CacheUtils.TIME_SECOND, 1, 1);
 	}
 
 	public void Next()
@@ -199,6 +199,6 @@ public class LevelManager : MonoBehaviour {
 	private IEnumerator ShowParticleTime(GameObject timerKinko)
 	{
         yield return new WaitForSeconds(1f);
-	    Destroy(timerKinko.gameObject);
+	    Destroy(timerKinko);
 	}
 }

@@ -44,10 +44,9 @@ public class PanelLevel : GEAnim {
 	
 	public void Play(int level)
     {
-		string name = "Level" + this.category + "-" + level;
         // Clears score, stars and lives before entering, so a run from this panel starts with full
         // lives.
         LevelManager.Reset();
-        SceneManager.LoadScene(name);
+        SceneManager.LoadScene("Level" + this.category + "-" + level);
 	}
 }
