@@ -188,17 +188,17 @@ public class LevelManager : MonoBehaviour {
 		this.endGamePanel.MoveOut(eGUIMove.SelfAndChildren);
 	}
 
-	public void PlusTime(GameObject timerKinko)
+	public void PlusTime(GameObject timerKinoko)
 	{
 		// Rewinds elapsed time by the bonus, clamped at zero, e.g. 3 s elapsed with a 5 s bonus
 		// gives 0.
 		countTime = countTime < CacheUtils.TIME_PLUS_SECOND ? 0 : countTime - CacheUtils.TIME_PLUS_SECOND;
-		StartCoroutine (ShowParticleTime (timerKinko));
+		StartCoroutine (ShowParticleTime (timerKinoko));
 	}
 	
-	private IEnumerator ShowParticleTime(GameObject timerKinko)
+	private IEnumerator ShowParticleTime(GameObject timerKinoko)
 	{
         yield return new WaitForSeconds(1f);
-	    Destroy(timerKinko);
+	    Destroy(timerKinoko);
 	}
 }

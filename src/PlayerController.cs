@@ -17,7 +17,7 @@ public class PlayerController : MonoBehaviour {
 		FindObjectOfType<LevelManager>().Lose();
 	}
 
-	public void AdForce(bool isBigSwing) {
+	public void AddForce(bool isBigSwing) {
 		SoundUtils.Jump();
 		GetComponent<Rigidbody2D>().AddForce(new Vector2(0, isBigSwing ? bigSwingForce : swingForce));
 	}

@@ -18,7 +18,7 @@ public class Swing : MonoBehaviour {
 			// Snaps the player to the swing's centre x before the push is applied.
 			col.transform.position = new Vector3 (this.transform.position.x, col.transform.position.y, col.transform.position.z);
 			StartCoroutine (SwitchFrame ());
-			col.GetComponent<PlayerController> ().AdForce (isBigSwing);
+			col.GetComponent<PlayerController> ().AddForce (isBigSwing);
 		}
 	}
 	
